@@ -15,7 +15,7 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
 	{
 		#region Properties
         private const string _MYMENU_DATA_SET_ID = "MyMenu";
-		private const string MODEL_PATH = "ATV12#DEV#Drive#DeviceModule.CD.ParameterModel";
+		public const string MODEL_PATH = "ATV12#DEV#Drive#DeviceModule.CD.ParameterModel";
 		private GUIDeviceLibrary.SafetyPopup.SafetyMessages m_safetyMsgs;
 		private string dataSetId;
 		private ParametersManagerBrick provider;
@@ -25,6 +25,7 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
 		#region constructor
 		public Nano3DriveV1GridPanel() 
 		{
+			InitializeComponent();
 			m_safetyMsgs = new SafetyMessages();
 			Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 		}
@@ -157,6 +158,7 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
                 {
                     if (m_NeedUpdate)
                     {
+                        m_NeedUpdate = false;
                         psGrid1.Visible = true;
                     }
                 }
