@@ -14,7 +14,7 @@ namespace ParametersManager.Architecture
 	{
 		public IModel GetModel(string modelId)
 		{
-			return ContainsKey(modelId) ? this[modelId] : null;
+			return modelId != null && ContainsKey(modelId) ? this[modelId] : null;
 		}
 	}
 }
