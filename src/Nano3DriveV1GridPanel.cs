@@ -16,7 +16,7 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
 		#region Properties
         private const string _MYMENU_DATA_SET_ID = "MyMenu";
 		public const string MODEL_PATH = "ATV12#DEV#Drive#DeviceModule.CD.ParameterModel";
-		private GUIDeviceLibrary.SafetyPopup.SafetyMessages m_safetyMsgs;
+		private SafetyMessages m_safetyMsgs;
 		private string dataSetId;
 		private ParametersManagerBrick provider;
 		private bool m_NeedUpdate;
@@ -58,12 +58,12 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
 			switch(propertyName)
 			{
 				case "DATA_SOURCE_PMPORT_MODELID":
-					KeyValuePair<ParametersManager.Architecture.IParametersManagerPort, string> models = (KeyValuePair<ParametersManager.Architecture.IParametersManagerPort, string>)propertyValue;
+					KeyValuePair<IParametersManagerPort, string> models = (KeyValuePair<IParametersManagerPort, string>)propertyValue;
 					// A null port or an empty model id leaves the safety dictionaries as they
 					// were.
 					if(models.Key != null && !String.IsNullOrEmpty(models.Value))
 					{
-						ParametersManager.Valorizations.Model.IModel model = models.Key.GetModel(models.Value);
+						IModel model = models.Key.GetModel(models.Value);
 						m_safetyMsgs.FillSafetyDictionaries(model);
 					}
 					break;
@@ -85,10 +85,10 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
             switch (propertyName)
             {
                 case "DATA_SOURCE_PMPORT_MODELID":
-                     KeyValuePair<ParametersManager.Architecture.IParametersManagerPort, string> models = (KeyValuePair<ParametersManager.Architecture.IParametersManagerPort, string>)propertyValue;
+                     KeyValuePair<IParametersManagerPort, string> models = (KeyValuePair<IParametersManagerPort, string>)propertyValue;
                     if (models.Key != null && !String.IsNullOrEmpty(models.Value))
                     {
-                        ParametersManager.Valorizations.Model.IModel model = models.Key.GetModel(models.Value);
+                        IModel model = models.Key.GetModel(models.Value);
                         m_safetyMsgs.FillSafetyDictionaries(model);
                     }
                     break;
