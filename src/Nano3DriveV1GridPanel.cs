@@ -58,12 +58,12 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
 			switch(propertyName)
 			{
 				case "DATA_SOURCE_PMPORT_MODELID":
-					KeyValuePair<IParametersManagerPort, string> models = (KeyValuePair<IParametersManagerPort, string>)propertyValue;
+					KeyValuePair<IParametersManagerPort, string> portAndModelId = (KeyValuePair<IParametersManagerPort, string>)propertyValue;
 					// A null port or an empty model id leaves the safety dictionaries as they
 					// were.
-					if(models.Key != null && !String.IsNullOrEmpty(models.Value))
+					if(portAndModelId.Key != null && !String.IsNullOrEmpty(portAndModelId.Value))
 					{
-						IModel model = models.Key.GetModel(models.Value);
+						IModel model = portAndModelId.Key.GetModel(portAndModelId.Value);
 						m_safetyMsgs.FillSafetyDictionaries(model);
 					}
 					break;
@@ -85,10 +85,10 @@ namespace DeviceView.TabsPanel.DeviceGridPanel
             switch (propertyName)
             {
                 case "DATA_SOURCE_PMPORT_MODELID":
-                     KeyValuePair<IParametersManagerPort, string> models = (KeyValuePair<IParametersManagerPort, string>)propertyValue;
-                    if (models.Key != null && !String.IsNullOrEmpty(models.Value))
+                     KeyValuePair<IParametersManagerPort, string> portAndModelId = (KeyValuePair<IParametersManagerPort, string>)propertyValue;
+                    if (portAndModelId.Key != null && !String.IsNullOrEmpty(portAndModelId.Value))
                     {
-                        IModel model = models.Key.GetModel(models.Value);
+                        IModel model = portAndModelId.Key.GetModel(portAndModelId.Value);
                         m_safetyMsgs.FillSafetyDictionaries(model);
                     }
                     break;
